@@ -161,7 +161,8 @@ namespace UnityEngine
     /// <summary>Kept in a plain key=value file, so saved values carry from one run to the next.</summary>
     public static class PlayerPrefs
     {
-        static string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "shooter", "playerprefs.txt");
+        static string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData,
+            Environment.SpecialFolderOption.DoNotVerify), "shooter", "playerprefs.txt");
         static Dictionary<string, string> values;
 
         public static string path

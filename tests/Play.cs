@@ -1,0 +1,45 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the example's title scene afresh, with saved settings in a file of the test's own.</summary>
+public class Play : IDisposable
+{
+    readonly string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
+
+    public Play()
+    {
+        Engine.Reset();
+        PlayerPrefs.path = prefs;
+        Scenes.Register();
+        Engine.Load(0);
+    }
+
+    public void Dispose() => File.Delete(prefs);
+
+    /// <summary>Typed commands, as the example takes them; returns what they printed.</summary>
+    public string Do(params string[] commands) => string.Concat(commands.Select(Host.Run));
+
+    public void Frames(int n) => Do("frames " + n);
+
+    /// <summary>Title, menu, then the game scene and its first frame.</summary>
+    public void StartGame() => Do("click MainMenu StartGame", "frames 1", "click StartButton StartGame", "frames 2");
+
+    public static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
+    public static Player Player => Find<Player>("Player(Clone)");
+    public static GameObject[] Enemies => GameObject.FindGameObjectsWithTag("Enemy");
+
+    /// <summary>Runs frames until the condition holds, failing after the limit.</summary>
+    public void Until(Func<bool> done, int limit = 20000)
+    {
+        for (int i = 0; !done(); i++)
+        {
+            Assert.True(i < limit, "condition not reached in " + limit + " frames");
+            Engine.Frame();
+        }
+    }
+}
