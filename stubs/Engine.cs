@@ -48,6 +48,7 @@ namespace UnityEngine
             Time.timeScale = 1;
             Time.deltaTime = 0;
             Input.Release();
+            AudioSource.played.Clear();
             Screen.SetResolution(1024, 768, false);
             Application.quitRequested = false;
             Random.InitState(0);

@@ -33,13 +33,31 @@ public class Play : IDisposable
     public static Player Player => Find<Player>("Player(Clone)");
     public static GameObject[] Enemies => GameObject.FindGameObjectsWithTag("Enemy");
 
-    /// <summary>Runs frames until the condition holds, failing after the limit.</summary>
-    public void Until(Func<bool> done, int limit = 20000)
+    public static void KillEnemies()
+    {
+        foreach (var e in Enemies) e.GetComponent<Enemy>().hp = 0;
+    }
+
+    /// <summary>The screen pixel column over a world x.</summary>
+    public static int PixelX(float x) => (int)Math.Round(Camera.main.WorldToViewportPoint(new Vector3(x, 0, 0)).x * Screen.width);
+
+    /// <summary>Runs frames, doing `each` before every one, until the condition holds; fails after the limit.</summary>
+    public static void Until(Func<bool> done, Action each = null, int limit = 20000)
     {
         for (int i = 0; !done(); i++)
         {
             Assert.True(i < limit, "condition not reached in " + limit + " frames");
+            each?.Invoke();
             Engine.Frame();
         }
+    }
+
+    /// <summary>Ends the field wave at once and runs to the boss of the given stage.</summary>
+    public static Boss ReachBoss(int stage)
+    {
+        GameManager.instance.stage = stage;
+        EnemyGenerator.instance.timecount = Scenes.FieldTime;
+        Until(() => GameObject.FindGameObjectWithTag("Boss") != null, KillEnemies);
+        return GameObject.FindGameObjectWithTag("Boss").GetComponent<Boss>();
     }
 }
