@@ -19,7 +19,12 @@ public class Play : IDisposable
         Engine.Load(0);
     }
 
-    public void Dispose() => File.Delete(prefs);
+    /// <summary>No script may have thrown while the test played.</summary>
+    public void Dispose()
+    {
+        File.Delete(prefs);
+        Assert.Equal(0, Engine.errors);
+    }
 
     /// <summary>Typed commands, as the example takes them; returns what they printed.</summary>
     public string Do(params string[] commands) => string.Concat(commands.Select(Host.Run));
