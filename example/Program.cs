@@ -15,7 +15,16 @@ public static class Host
         Engine.Load(0);
         string line;
         while (!Application.quitRequested && (line = Console.ReadLine()) != null && line.Trim() != "quit")
-            Console.Write(Run(line));
+        {
+            try
+            {
+                Console.Write(Run(line));
+            }
+            catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
+            {
+                Console.WriteLine("cannot read: " + line);
+            }
+        }
         if (Application.quitRequested) Console.WriteLine("Application.Quit");
     }
 

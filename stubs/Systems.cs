@@ -36,7 +36,7 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; private set; }
 
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetMouseButton(int button) => button == 0 ? leftHeld : button == 1 && rightHeld;
+        public static bool GetMouseButton(int button) => button == 0 && leftHeld;
         public static bool GetButton(string name) => name == "Fire1" ? leftHeld : name == "Fire2" && rightHeld;
         public static int touchCount => touches.Length;
         public static Touch GetTouch(int index) => new Touch { position = touches[index] };
