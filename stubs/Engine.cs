@@ -113,6 +113,7 @@ namespace UnityEngine
             foreach (var o in objects.Where(Doomed).ToList()) o.gone = true;
             objects.RemoveAll(o => o.gone);
             routines.RemoveAll(r => r.owner.gameObject.gone);
+            seen.RemoveWhere(s => s.gameObject.gone);
             Input.EndFrame();
             if (pendingScene >= 0)
             {
