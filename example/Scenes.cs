@@ -192,8 +192,12 @@ public static class Scenes
             e.Enemy = enemies; e.Bosslist = bosses; e.fieldtimecount = FieldTime; e.bossbattletimecount = SpellCardTime;
         });
         Bar("ShootSlider", "ShootFill").gameObject.AddComponent<ShootSlider>();
+        // The line catches a shot when one of its steps lands within 0.6 (half the line) + 0.2 (half the shot)
+        // of y -4.2: a band 1.6 high that ends at y -5, the bottom of the view. The longest step there is an
+        // accelerating card shot's (PachouliSpell1, RemiliaSpell1) eleventh, 0.125 × 11 = 1.375 from y -3.075;
+        // a field enemy's is 0.9.
         var line = new GameObject("DefenseLine");
         line.transform.position = new Vector3(0, -4.2f, 0);
-        line.AddComponent<Collider2D>().size = new Vector2(8, 0.2f);
+        line.AddComponent<Collider2D>().size = new Vector2(8, 1.2f);
     }
 }

@@ -142,9 +142,10 @@ public class GameTests
         if (boss.bossname == "REMILIA") Assert.Contains("image Panel: RGBA(1.00, 0.00, 0.00, 0.20)\n", play.Do("show"));
         var cards = boss.Spellcardlist;
         var seen = new HashSet<string>();
+        var falling = new Play.Falling();
         void Watch()
         {
-            Play.Player.health = 10;
+            falling.Watch();
             seen.UnionWith(Engine.Live.Select(o => o.name));
             Assert.True(boss.invincible);
         }
@@ -157,6 +158,8 @@ public class GameTests
         }
         Play.Until(() => !boss.invincible, Watch);
         Assert.Equal(hp, boss.hp);
+        Assert.NotEqual(0, falling.gone);
+        Assert.Equal(falling.gone, falling.lost);
         Assert.Superset(new HashSet<string>(cards.Select(c => c.name + "(Clone)")), seen);
         if (boss.bossname == "RUMIA") Assert.Contains("BlackCloud(Clone)", seen);
         if (boss.bossname == "SAKUYA") Assert.Contains("SakuyaSpell2Shot(Clone)", seen);
@@ -187,14 +190,14 @@ public class GameTests
 
     [Theory]
     [MemberData(nameof(Stages))]
-    public void EachStageStartsWithMoreHpItsMusicAndDropsWavesFromItsPoolInTheColumns(int stage)
+    public void EachStageStartsWithMoreHpItsMusicAndDropsWavesFromItsPoolInTheColumnsThatCostHpAtTheDefenseLine(int stage)
     {
         using var play = new Play();
         play.StartGame();
         if (stage > 0)
         {
             var boss = Play.ReachBoss(stage - 1);
-            play.Frames(1);
+            Play.Until(() => !boss.invincible, () => { Generator.timecount = Scenes.SpellCardTime; Play.Player.health = 10; });
             int health = Play.Player.health;
             boss.hp = 0;
             play.Frames(2);
@@ -204,19 +207,20 @@ public class GameTests
         Assert.Contains($"music: field{stage + 1} (playing)\n", play.Do("show"));
         var names = Pools[stage].Select(i => "Enemy" + i + "(Clone)").ToList();
         var columns = Enumerable.Range(0, 9).Select(k => -1.7f + 0.45f * k).ToList();
-        var known = new HashSet<GameObject>(Play.Enemies);
+        var falling = new Play.Falling();
         int waves = 0;
-        Play.Until(() => waves == 8, () =>
+        Play.Until(() => Manager.bossbattle, () =>
         {
-            var wave = Play.Enemies.Where(known.Add).ToList();
+            var wave = falling.Watch();
             if (wave.Count == 0) return;
             waves++;
             Assert.InRange(wave.Count, 1, stage + 1);
             Assert.All(wave, e => Assert.Contains(e.name, names));
             Assert.All(wave, e => Assert.Contains(columns, x => System.Math.Abs(x - e.transform.position.x) < 1e-4));
             Assert.All(wave, e => Assert.Equal(4.8f, e.transform.position.y));
-            Play.KillEnemies();
         });
+        Assert.Equal(12, waves);
+        Assert.Equal(falling.gone, falling.lost);
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -64,5 +65,26 @@ public class Play : IDisposable
         EnemyGenerator.instance.timecount = Scenes.FieldTime;
         Until(() => GameObject.FindGameObjectWithTag("Boss") != null, KillEnemies);
         return GameObject.FindGameObjectWithTag("Boss").GetComponent<Boss>();
+    }
+
+    /// <summary>
+    /// Enemies falling with nobody firing: keeps the player alive and counts the HP lost and the enemies
+    /// gone, which must be equal, as each reaches the DefenseLine; none may fall below the screen.
+    /// </summary>
+    public class Falling
+    {
+        readonly HashSet<GameObject> live = new HashSet<GameObject>();
+        readonly int health = Player.health;
+        public int lost, gone;
+
+        /// <summary>Called before each frame; returns the enemies that are new since the last call.</summary>
+        public List<GameObject> Watch()
+        {
+            lost += health - Player.health;
+            Player.health = health;
+            gone += live.RemoveWhere(e => e == null);
+            Assert.All(live, e => Assert.True(e.transform.position.y > -Camera.main.orthographicSize, e.name + " fell below the screen"));
+            return Enemies.Where(live.Add).ToList();
+        }
     }
 }
