@@ -87,9 +87,10 @@ public static class Scenes
         player = Sprite("Player", "Player");
         Add<Player>(player, p => { p.speed = 6; p.bulletlist = new[] { bullet1, bullet2 }; });
 
+        // One hit each, so that the waves of the later stages can be shot down; speed and score tell them apart.
         enemies = new GameObject[9];
         for (int i = 0; i < 9; i++)
-            enemies[i] = Shot("Enemy" + i, 1 + i / 2, 1 + i / 10f, 10 * (i + 1));
+            enemies[i] = Shot("Enemy" + i, 1, 1 + i / 10f, 10 * (i + 1));
 
         var cloud = Sprite("BlackCloud", "Special");
         cloud.AddComponent<BlackCloud>();

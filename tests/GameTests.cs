@@ -74,6 +74,7 @@ public class GameTests
         var inside = new[] { new Vector3(0, 0, 0), new Vector3(0.7f, 0.4f, 0), new Vector3(-0.7f, 0.4f, 0) }
             .Select(p => Object.Instantiate(strong, p, Quaternion.identity)).ToList();
         var outside = Object.Instantiate(strong, new Vector3(2.5f, 0, 0), Quaternion.identity);
+        foreach (var e in inside.Append(outside)) e.GetComponent<Enemy>().hp = 3; // the touch fires Bullet1 too: it leaves them to the burst
         play.Do("touch 270 100 270 100", "frames 1", "touch");
         Assert.Equal(0, player.specialattack);
         Play.Until(() => GameObject.Find("Bullet2Explosion(Clone)") != null, limit: 60);
