@@ -131,7 +131,7 @@ public class EnemyGenerator : MonoBehaviour
                     randenemygen = Random.Range(EnemygenMin, EnemygenMax);
                     while (EnemyGenlist.Count < randenemygen)
                     {
-                        var i = Random.Range(0, Area.Count + 1);
+                        var i = Area[Random.Range(0, Area.Count)];
                         EnemyGenlist.Add(i);
                         Area.Remove(i);
                     }
@@ -171,7 +171,7 @@ public class EnemyGenerator : MonoBehaviour
                     randenemygen = Random.Range(EnemygenMin, EnemygenMax);
                     while (EnemyGenlist.Count < randenemygen)
                     {
-                        var i = Random.Range(0, Area.Count + 1);
+                        var i = Area[Random.Range(0, Area.Count)];
                         EnemyGenlist.Add(i);
                         Area.Remove(i);
                     }
@@ -253,7 +253,7 @@ public class EnemyGenerator : MonoBehaviour
                     randenemygen = Random.Range(EnemygenMin, EnemygenMax);
                     while (EnemyGenlist.Count < randenemygen)
                     {
-                        var i = Random.Range(0, Area.Count + 1);
+                        var i = Area[Random.Range(0, Area.Count)];
                         EnemyGenlist.Add(i);
                         Area.Remove(i);
                     }
@@ -275,7 +275,7 @@ public class EnemyGenerator : MonoBehaviour
                     randenemygen = Random.Range(EnemygenMin, EnemygenMax);
                     while (EnemyGenlist.Count < randenemygen)
                     {
-                        var i = Random.Range(0, Area.Count + 1);
+                        var i = Area[Random.Range(0, Area.Count)];
                         EnemyGenlist.Add(i);
                         Area.Remove(i);
                     }
@@ -297,7 +297,7 @@ public class EnemyGenerator : MonoBehaviour
                     randenemygen = Random.Range(EnemygenMin, EnemygenMax);
                     while (EnemyGenlist.Count < randenemygen)
                     {
-                        var i = Random.Range(0, Area.Count + 1);
+                        var i = Area[Random.Range(0, Area.Count)];
                         EnemyGenlist.Add(i);
                         Area.Remove(i);
                     }
@@ -404,7 +404,7 @@ public class EnemyGenerator : MonoBehaviour
                     randenemygen = Random.Range(EnemygenMin, EnemygenMax);
                     while (EnemyGenlist.Count < randenemygen)
                     {
-                        var i = Random.Range(0, Area.Count + 1);
+                        var i = Area[Random.Range(0, Area.Count)];
                         EnemyGenlist.Add(i);
                         Area.Remove(i);
                     }
@@ -426,7 +426,7 @@ public class EnemyGenerator : MonoBehaviour
                     randenemygen = Random.Range(EnemygenMin, EnemygenMax);
                     while (EnemyGenlist.Count < randenemygen)
                     {
-                        var i = Random.Range(0, Area.Count + 1);
+                        var i = Area[Random.Range(0, Area.Count)];
                         EnemyGenlist.Add(i);
                         Area.Remove(i);
                     }
@@ -512,7 +512,7 @@ public class EnemyGenerator : MonoBehaviour
                 randenemygen = Random.Range(EnemygenMin, EnemygenMax);
                 while(EnemyGenlist.Count < randenemygen)
                 {
-                    var i = Random.Range(0, Area.Count + 1);
+                    var i = Area[Random.Range(0, Area.Count)];
                     EnemyGenlist.Add(i);
                     Area.Remove(i);
                 }

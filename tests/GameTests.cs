@@ -10,6 +10,14 @@ public class GameTests
     static GameManager Manager => GameManager.instance;
     static EnemyGenerator Generator => EnemyGenerator.instance;
 
+    /// <summary>A wave drawn from the eight columns takes each column once at most.</summary>
+    static void AssertColumns(List<GameObject> wave)
+    {
+        var columns = Enumerable.Range(0, 8).Select(k => -1.7f + 0.45f * k).ToList();
+        Assert.All(wave, e => Assert.Contains(columns, x => System.Math.Abs(x - e.transform.position.x) < 1e-4));
+        Assert.Equal(wave.Count, wave.Select(e => e.transform.position.x).Distinct().Count());
+    }
+
     [Fact]
     public void FieldPlayMovesShootsScoresAndLosesHpAtTheDefenseLine()
     {
@@ -144,9 +152,10 @@ public class GameTests
         var cards = boss.Spellcardlist;
         var seen = new HashSet<string>();
         var falling = new Play.Falling();
+        var drawn = new[] { "Normal", "RumiaSpell2", "PachouliSpell1", "PachouliSpell2", "PachouliSpell3", "RemiliaSpell1", "RemiliaSpell2" };
         void Watch()
         {
-            falling.Watch();
+            AssertColumns(falling.Watch().Where(e => drawn.Contains(e.name.Replace("(Clone)", ""))).ToList());
             seen.UnionWith(Engine.Live.Select(o => o.name));
             Assert.True(boss.invincible);
         }
@@ -207,7 +216,6 @@ public class GameTests
         }
         Assert.Contains($"music: field{stage + 1} (playing)\n", play.Do("show"));
         var names = Pools[stage].Select(i => "Enemy" + i + "(Clone)").ToList();
-        var columns = Enumerable.Range(0, 9).Select(k => -1.7f + 0.45f * k).ToList();
         var falling = new Play.Falling();
         int waves = 0;
         Play.Until(() => Manager.bossbattle, () =>
@@ -217,7 +225,7 @@ public class GameTests
             waves++;
             Assert.InRange(wave.Count, 1, stage + 1);
             Assert.All(wave, e => Assert.Contains(e.name, names));
-            Assert.All(wave, e => Assert.Contains(columns, x => System.Math.Abs(x - e.transform.position.x) < 1e-4));
+            AssertColumns(wave);
             Assert.All(wave, e => Assert.Equal(4.8f, e.transform.position.y));
         });
         Assert.Equal(12, waves);
