@@ -8,10 +8,12 @@ public class GameOver : MonoBehaviour
     /// </summary>
     public void RetryButton()
     {
+        Time.timeScale = 1;
         SceneManager.LoadScene(2);
     }
     public void TitleButton()
     {
+        Time.timeScale = 1;
         SceneManager.LoadScene(1);
     }
 

@@ -290,10 +290,14 @@ public class GameTests
         play.Do("key Escape", "frames 1", "click PausePanel RetryButton", "frames 2");
         Assert.NotSame(first, Manager);
         Assert.Equal((1f, 10), (Time.timeScale, Play.Player.health));
+        play.Frames(30);
+        Assert.Empty(Play.Enemies);
         play.Do("key Escape", "frames 1", "click PausePanel TitleButton", "frames 1");
         Assert.StartsWith("scene 1,", play.Do("show"));
 
         play.StartGame();
+        play.Frames(30);
+        Assert.Empty(Play.Enemies);
         play.Do("key Escape", "frames 1", "key Escape", "frames 1");
         Assert.True(Application.quitRequested);
     }
