@@ -62,7 +62,7 @@ public class Player : MonoBehaviour
         if (pos.y > 1.0f) pos.y = 1.0f;
         transform.position = Camera.main.ViewportToWorldPoint(pos);
         
-        if (Input.GetMouseButton(0)&&GameObject.Find("sakuya_clock(Clone)")==null)//소거이펙트 중에는 조작X
+        if (Input.GetMouseButton(0)&&Input.touchCount==0&&GameObject.Find("sakuya_clock(Clone)")==null)//소거이펙트 중에는 조작X
         {
             transform.position = Vector3.MoveTowards(transform.position, new Vector3(Camera.main.ScreenToWorldPoint(Input.mousePosition).x, transform.position.y, 0), speed * Time.deltaTime);
         }
