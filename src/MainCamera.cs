@@ -33,7 +33,7 @@ public class MainCamera : MonoBehaviour {
 
     private IEnumerator shakecamera() {
         // i takes 0.01, 0.02, 0.03, so x swings 0.01/-0.02, 0.02/-0.01, 0.03/0.
-        for (float i = 0.01f; i < 0.04; i += 0.01f) {
+        for (float i = 0.01f; i < 0.04f; i += 0.01f) {
             // Each pause lasts five current frame times, about 0.083 seconds at 60 fps.
             yield return new WaitForSeconds(5f * Time.deltaTime);
             this.transform.localPosition = new Vector3(i, this.originposition.y, this.originposition.z);
